@@ -30,7 +30,7 @@ namespace Valtavia
         /// </summary>
         public void populateFilterOptions(string csv)
         {
-            foreach(string genre in csv.Replace(",", ";").Split(";"))
+            foreach(string genre in csv.Replace(",", ";").Split(';'))
             {
                 if(!filter.Items.Contains(genre.Trim()))filter.Items.Add(genre.Trim());
                 

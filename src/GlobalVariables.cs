@@ -21,9 +21,15 @@ namespace Valtavia
         /// Paths containing "debug" point at a fixed media folder; otherwise the working directory
         /// is the base, so every path below is relative to where the app is started.
         /// </summary>
-        public static readonly string basePath = Environment.CurrentDirectory.ToLower().Contains("debug") ? "M:\\Media\\" : Environment.CurrentDirectory + "\\"; // change this for debugging and production
+        public static readonly string basePath = Environment.CurrentDirectory.ToLower().Contains("debug") ? "M:\\Media\\" : Environment.CurrentDirectory + Path.DirectorySeparatorChar; // change this for debugging and production
         public static readonly string initPath = basePath + "init.txt";
-        public static readonly string defaultImagePath = basePath + "Movies\\Images\\default.png";
+        public static readonly string defaultImagePath = basePath + "Movies\\Images\\Default.png";
+        /// <summary>
+        /// The OMDb service and the host pinged for the connection status, read once from the
+        /// OMDB_URL and PING_HOST environment variables.
+        /// </summary>
+        public static readonly string omdbUrl = Environment.GetEnvironmentVariable("OMDB_URL") ?? "http://www.omdbapi.com/";
+        public static readonly string pingHost = Environment.GetEnvironmentVariable("PING_HOST") ?? "www.google.com.mx";
         public static readonly string[] sorting = new string[] { "Alphabetical Asc", "Alphabetical Desc", "Rating Asc", "Rating Desc", "Runtime Asc", "Runtime Desc", "Release Year Asc", "Release Year Desc","Date Added Asc","Date Added Desc"};
 
         public static void openMedia(string filepath)
@@ -73,12 +79,14 @@ namespace Valtavia
         public static Image getImage(String imagePath)
         {
             // This falls back to the default image when the path is missing. The result is always
-            // scaled to 160 by 200, and the source bitmap is disposed so the file is not kept
-            // locked.
-            Bitmap img = new Bitmap(System.IO.File.Exists(imagePath) ? imagePath : defaultImagePath);
-            Bitmap cleanImg = new Bitmap(img, new Size(160, 200));
-            img.Dispose();
-            return cleanImg;
+            // scaled to 160 by 200. The file is read through System.IO and the source bitmap is
+            // disposed, so the file is not kept locked.
+            byte[] bytes = System.IO.File.ReadAllBytes(System.IO.File.Exists(imagePath) ? imagePath : defaultImagePath);
+            using (MemoryStream stream = new MemoryStream(bytes))
+            using (Bitmap img = new Bitmap(stream))
+            {
+                return new Bitmap(img, new Size(160, 200));
+            }
         }
 
         public static Details getDetails(String detailsPath)
@@ -102,9 +110,10 @@ namespace Valtavia
 
         public static bool isMediaBasePath()
         {
-            // basePath ends with a backslash, so the folder the app runs from must be named
-            // exactly "Media".
-            if (!basePath.EndsWith("\\Media\\"))
+            // basePath ends with the platform's separator, so the folder the app runs from must be
+            // named exactly "Media".
+            string separator = Path.DirectorySeparatorChar.ToString();
+            if (!basePath.EndsWith(separator + "Media" + separator))
             {
                 MessageBox.Show("Place the Valtavia.exe inside a Media folder to properly start app");
                 return false;
@@ -164,7 +173,7 @@ namespace Valtavia
             using (FileStream fs = System.IO.File.Create(path))
             {
                 Byte[] defaultInit = new UTF8Encoding(true).GetBytes(init);
-                fs.Write(defaultInit);
+                fs.Write(defaultInit, 0, defaultInit.Length);
             }
         }
 
@@ -173,8 +182,7 @@ namespace Valtavia
             try
             {
                 Ping myPing = new Ping();
-                String host = "www.google.com.mx";
-                PingReply reply = myPing.Send(host);
+                PingReply reply = myPing.Send(pingHost);
                 return (reply.Status == IPStatus.Success);
             }
             catch (Exception)

@@ -188,16 +188,16 @@ namespace Valtavia
                             // show file exists.
                             if (temp.ImdbId.Length > 0)
                             {
-                                apiCall = "http://www.omdbapi.com/?apikey=" + key + "&i=" + temp.ImdbId + "&" + substringSeason + "&" + substringEpisode + "&plot=full";
+                                apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&i=" + temp.ImdbId + "&" + substringSeason + "&" + substringEpisode + "&plot=full";
                             }
                             else
                             {
-                                apiCall = "http://www.omdbapi.com/?apikey=" + key + "&t=" + Uri.EscapeDataString(name) + "&" + substringSeason + "&" + substringEpisode + "&plot=full";
+                                apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&t=" + Uri.EscapeDataString(name) + "&" + substringSeason + "&" + substringEpisode + "&plot=full";
                             }
                         }
                         else
                         {
-                            apiCall = "http://www.omdbapi.com/?apikey=" + key + "&t=" + Uri.EscapeDataString(name) + "&" + substringSeason + "&" + substringEpisode + "&plot=full";
+                            apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&t=" + Uri.EscapeDataString(name) + "&" + substringSeason + "&" + substringEpisode + "&plot=full";
                         }
                         // Inserts "=" after the season and episode words so the parsed parts
                         // become query parameters. The replace runs over the whole URL, not only
@@ -243,7 +243,7 @@ namespace Valtavia
                         using (FileStream fs = File.Create(seasonPath + "\\Details\\" + name + " " + ses + ".txt"))
                         {
                             byte[] info = new UTF8Encoding(true).GetBytes(responseString);
-                            fs.Write(info);
+                            fs.Write(info, 0, info.Length);
                         }
                         txt_log.AppendText("Added details [" + name + " " + ses + "]" + Environment.NewLine);
 
@@ -318,7 +318,7 @@ namespace Valtavia
 
                 // The title is escaped so that spaces and '&' in file names do not break the
                 // query.
-                string apiCall = "http://www.omdbapi.com/?apikey=" + key + "&t=" + Uri.EscapeDataString(strippedName) + "&plot=full";
+                string apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&t=" + Uri.EscapeDataString(strippedName) + "&plot=full";
 
                 using var client = new HttpClient() { BaseAddress = new Uri(apiCall), DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } } };
                 var requestResponse = client.GetAsync(apiCall).Result;
@@ -348,7 +348,7 @@ namespace Valtavia
                 using (FileStream fs = File.Create(path))
                 {
                     byte[] info = new UTF8Encoding(true).GetBytes(responseString);
-                    fs.Write(info);
+                    fs.Write(info, 0, info.Length);
                 }
 
                 txt_log.AppendText("Added details [" + strippedName + "]" + Environment.NewLine);
@@ -384,7 +384,7 @@ namespace Valtavia
                     continue;
                 }
 
-                string apiCall = "http://www.omdbapi.com/?apikey=" + key + "&t=" + Uri.EscapeDataString(name) + "&plot=full";
+                string apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&t=" + Uri.EscapeDataString(name) + "&plot=full";
 
                 using var client = new HttpClient() { BaseAddress = new Uri(apiCall), DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } } };
                 var requestResponse = client.GetAsync(apiCall).Result;
@@ -414,7 +414,7 @@ namespace Valtavia
                 using (FileStream fs = File.Create(path))
                 {
                     byte[] info = new UTF8Encoding(true).GetBytes(responseString);
-                    fs.Write(info);
+                    fs.Write(info, 0, info.Length);
                 }
 
                 txt_log.AppendText("Added details [" + name + "]" + Environment.NewLine);
