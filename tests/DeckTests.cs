@@ -85,6 +85,24 @@ public class DeckTests : IDisposable
     }
 
     [Fact]
+    public void Resizing_the_window_stacks_the_selector_and_places_the_cards_again()
+    {
+        open();
+        Selector selector = (Selector)window.header.Controls[1];
+        Button movies = Ui.Get<Button>(selector, "movies");
+        Button shows = Ui.Get<Button>(selector, "shows");
+        Assert.True(shows.Left > movies.Left);
+
+        window.Width = 1000;
+        Assert.Equal(movies.Left, shows.Left);
+        Assert.Equal(360, selector.Width);
+
+        window.Width = 600;
+        Card[] cards = window.movies.Controls.OfType<Card>().ToArray();
+        Assert.Equal(new[] { 0, 0, 0, 300 }, cards.Select(card => card.Top).OrderBy(top => top).ToArray());
+    }
+
+    [Fact]
     public void Each_sort_order_places_the_cards_and_the_default_sorting_is_applied_at_start()
     {
         open(sorting: "Rating Desc");
