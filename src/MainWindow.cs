@@ -27,8 +27,8 @@ namespace Valtavia
 
             string moviesPath = Path.Combine(GlobalVariables.basePath, "Movies");
             string tvPath = Path.Combine(GlobalVariables.basePath, "Tv");
-            buildDeck(movies, new DirectoryInfo(moviesPath).GetFiles(), name => Path.Combine(moviesPath, "Images", name), name => Path.Combine(moviesPath, "Details", name + ".txt"));
-            buildDeck(shows, new DirectoryInfo(tvPath).GetDirectories(), name => Path.Combine(tvPath, name, name), name => Path.Combine(tvPath, name, name + ".txt"));
+            addCards(movies, new DirectoryInfo(moviesPath).GetFiles(), name => Path.Combine(moviesPath, "Images", name), name => Path.Combine(moviesPath, "Details", name + ".txt"));
+            addCards(shows, new DirectoryInfo(tvPath).GetDirectories(), name => Path.Combine(tvPath, name, name), name => Path.Combine(tvPath, name, name + ".txt"));
             movies.Visible = !GlobalVariables.getHideMovies();
             shows.Visible = GlobalVariables.getHideMovies();
 
@@ -47,7 +47,7 @@ namespace Valtavia
         /// A card for each file or folder: a movie file is named without its extension, and its
         /// poster is looked for as .png, .jpg or .jpeg.
         /// </summary>
-        private static void buildDeck(Deck deck, FileSystemInfo[] entries, Func<string, string> imagePath, Func<string, string> detailsPath)
+        private static void addCards(Deck deck, FileSystemInfo[] entries, Func<string, string> imagePath, Func<string, string> detailsPath)
         {
             List<String> names = entries.Select(entry => entry is FileInfo ? Path.GetFileNameWithoutExtension(entry.Name) : entry.Name).ToList();
             deck.buildDeck(names, entries.Select(entry => entry.FullName).ToList(), names.Select(name => GlobalVariables.checkImageFileExtension(imagePath(name))).ToList(), names.Select(detailsPath).ToList());

@@ -7,7 +7,6 @@ namespace Valtavia
     public class TvPopup : Form
     {
         public FileInfo[] Episodes { get; }
-        public String DetailsPath { get; set; }
         private Substring sub = new Substring();
         private PictureBox image = new PictureBox();
         private Label title = new Label();
@@ -15,7 +14,6 @@ namespace Valtavia
 
         public TvPopup(String showPath, String imagePath, String name, String detailsPath)
         {
-            DetailsPath = detailsPath;
             Episodes = new DirectoryInfo(showPath).GetDirectories().SelectMany(season => season.GetFiles())
                 .Where(ep => sub.substringSeasonAndEpisode(ep.Name).Length > 0)
                 .OrderBy(ep => int.Parse(sub.substringSeason(ep.Name).Replace("Season", "")))

@@ -46,7 +46,7 @@ public class DeckTests : IDisposable
     private const string eternal = "Eternal Sunshine of the Spotless Mind";
 
     [Fact]
-    public void Cards_show_each_movie_file_and_show_folder_with_its_poster_or_the_default()
+    public void Cards_show_each_movie_file_and_show_folder_with_its_poster_or_the_default_and_a_long_name_as_tooltip()
     {
         library.Reset();
         File.Copy(Path.Combine(Library.stubs, "omdb", "poster.png"), library.At("Movies", "Images", "Heat.jpeg"));
@@ -57,6 +57,8 @@ public class DeckTests : IDisposable
         Card heat = window.movies.getCardByName("Heat");
         Assert.Equal(library.At("Movies", "Heat.mkv"), heat.getFilePath());
         Assert.Equal("Heat", heat.title.Text);
+        Assert.Null(Ui.ToolTip(heat.title));
+        Assert.Equal(eternal, Ui.ToolTip(window.movies.getCardByName(eternal).title));
         Assert.Equal(Ui.Pixel(GlobalVariables.getImage(library.At("Movies", "Images", "Heat.jpeg"))), Ui.Pixel(heat.image.Image));
         Assert.Equal(Ui.Pixel(GlobalVariables.getImage(GlobalVariables.defaultImagePath)), Ui.Pixel(window.movies.getCardByName("Inception").image.Image));
         Assert.Equal(library.At("Tv", "Lost"), window.shows.getCardByName("Lost").getFilePath());

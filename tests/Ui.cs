@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Reflection;
 
 namespace Valtavia.Tests;
@@ -83,6 +84,17 @@ public static class Ui
     public static string[] Shown(Deck deck)
     {
         return deck.Controls.OfType<Card>().Where(card => card.Width > 1).OrderBy(card => card.Top).ThenBy(card => card.Left).Select(card => card.getName()).ToArray();
+    }
+
+    /// <summary>
+    /// The text of the tooltip set on a control, found through the mouse handler it adds; null
+    /// when there is none.
+    /// </summary>
+    public static string ToolTip(Control control)
+    {
+        EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+        Delegate handlers = events[typeof(Control).GetField("MouseEnterEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)];
+        return handlers?.GetInvocationList().Select(handler => handler.Target).OfType<ToolTip>().First().GetToolTip(control);
     }
 
     public static Color Pixel(Image image)
