@@ -22,7 +22,6 @@ public class Library : IDisposable
         Environment.SetEnvironmentVariable("OMDB_URL", omdb.StandardOutput.ReadLine());
         Environment.SetEnvironmentVariable("PING_HOST", "127.0.0.1");
         Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
     }
 
     private static string findRoot(string folder)
@@ -74,9 +73,9 @@ public class Library : IDisposable
     /// <summary>
     /// The paths that explorer.exe was asked to open, waiting a little for it to write them.
     /// </summary>
-    public string[] Opened(int count = 1)
+    public string[] Opened()
     {
-        Ui.Until(() => File.Exists(At("opened.txt")) && File.ReadAllLines(At("opened.txt")).Length >= count);
+        Ui.Until(() => File.Exists(At("opened.txt")) && File.ReadAllLines(At("opened.txt")).Length > 0);
         return File.Exists(At("opened.txt")) ? File.ReadAllLines(At("opened.txt")) : new string[0];
     }
 
