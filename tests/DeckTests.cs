@@ -19,10 +19,9 @@ public class DeckTests : IDisposable
     private MainWindow open(string sorting = "Alphabetical Asc", bool hideMovies = false)
     {
         library.Reset(sorting: sorting, hideMovies: hideMovies);
-        string[] movies = { "Heat", "Inception", "Home Video 2019", "Eternal Sunshine of the Spotless Mind" };
-        foreach (string movie in movies)
+        foreach (string file in Directory.GetFiles(library.At("Movies")))
         {
-            File.Delete(library.At("Movies", movie + (movie.StartsWith("Home") ? ".mp4" : ".mkv")));
+            File.Delete(file);
         }
         // Written in this order, 20 ms apart, for the Date Added sorts.
         foreach (string movie in new[] { "Inception", "Heat", "Home Video 2019", "Eternal Sunshine of the Spotless Mind" })

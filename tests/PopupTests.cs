@@ -66,13 +66,13 @@ public class PopupTests : IDisposable
         File.Copy(Path.Combine(Library.stubs, "omdb", "poster.png"), image);
         open();
         string title = null;
-        Color[] stars = null;
+        Color[] shown = null;
         List<string> deleting = null;
 
         List<string> messages = Ui.Modal(() => Ui.Raise(window.movies.getCardByName("Heat").details, "Click"), form =>
         {
             title = Ui.Get<Label>(form, "title").Text + " " + Ui.Get<Label>(form, "runtime").Text;
-            stars = form.Controls.OfType<PictureBox>().Where(p => p.Top == 220).OrderBy(p => p.Left).Select(p => Ui.Pixel(p.Image)).ToArray();
+            shown = stars(form);
             deleting = Ui.Modal(() =>
             {
                 Ui.Get<Button>(form, "btn_delete_details").PerformClick();
@@ -82,7 +82,7 @@ public class PopupTests : IDisposable
 
         Assert.Empty(messages);
         Assert.Equal("Heat 170 min", title);
-        Assert.Equal(new[] { 7, 1, 2 }, stars.GroupBy(star => star).Select(group => group.Count()).ToArray());
+        Assert.Equal(new[] { 7, 1, 2 }, shown.GroupBy(star => star).Select(group => group.Count()).ToArray());
         Assert.Equal(new[] { "Are you sure you want to delete the details file?", "Details have been deleted", "Are you sure you want to delete the image file?", "Image has been deleted. Restart program to see changes." }, deleting);
         Assert.False(File.Exists(details));
         Assert.False(File.Exists(image));
@@ -95,17 +95,25 @@ public class PopupTests : IDisposable
     public void Stars_round_a_fraction_over_seven_tenths_up_and_one_under_two_tenths_down()
     {
         string details = library.At("Movies", "Details", "Heat.txt");
-        Func<string, Color[]> stars = rating =>
+        Func<string, Color[]> rate = rating =>
         {
             library.Details(details, "Heat", rating);
-            return new DetailsPopup(null, details).Controls.OfType<PictureBox>().Where(p => p.Top == 220).OrderBy(p => p.Left).Select(p => Ui.Pixel(p.Image)).ToArray();
+            return stars(new DetailsPopup(null, details));
         };
-        Color[] reference = stars("7.5");
-        Func<string, string> pattern = rating => new string(stars(rating).Select(star => star == reference[0] ? 'F' : star == reference[7] ? 'H' : 'E').ToArray());
+        Color[] reference = rate("7.5");
+        Func<string, string> pattern = rating => new string(rate(rating).Select(star => star == reference[0] ? 'F' : star == reference[7] ? 'H' : 'E').ToArray());
 
         Assert.Equal("FFFFFFFFEE", pattern("7.8"));
         Assert.Equal("FFFFFFFEEE", pattern("7.1"));
         Assert.Equal("EEEEEEEEEE", pattern("N/A"));
+    }
+
+    /// <summary>
+    /// The colours of the ten stars of a details window, left to right.
+    /// </summary>
+    private static Color[] stars(Form popup)
+    {
+        return popup.Controls.OfType<PictureBox>().Where(p => p.Top == 220).OrderBy(p => p.Left).Select(p => Ui.Pixel(p.Image)).ToArray();
     }
 
     [Fact]
