@@ -34,7 +34,7 @@ namespace Valtavia
                 MessageBox.Show("The detail file does not exist");
                 return;
             }
-            new DetailsPopup(ImagePath, DetailsPath).ShowDialog();
+            using (DetailsPopup popup = new DetailsPopup(ImagePath, DetailsPath)) popup.ShowDialog();
         }
         private void openFilePath(object sender, EventArgs e)
         {
@@ -46,7 +46,7 @@ namespace Valtavia
             // is handed to the media player.
             if (Directory.Exists(FilePath))
             {
-                TvPopup popup = new TvPopup(FilePath, ImagePath, FileName, DetailsPath);
+                using TvPopup popup = new TvPopup(FilePath, ImagePath, FileName, DetailsPath);
                 // An empty episode list means no season folders or episode files matched, so the
                 // popup is not shown.
                 if (popup.Episodes.Length == 0)
@@ -101,7 +101,8 @@ namespace Valtavia
                 return;
             }
             // Each call adds a new ToolTip, so calling setName twice with a long name stacks them.
-            new ToolTip()
+            // They are kept in components, so they are disposed with the card.
+            new ToolTip(components ??= new System.ComponentModel.Container())
             {
                 ShowAlways = true
             }.SetToolTip(title, name);

@@ -270,9 +270,11 @@ namespace Valtavia
                         {
                             string name = card.getName();
                             // Only the first four characters are read, so "2008–2013" sorts as
-                            // 2008. A Year shorter than four characters or not numeric throws.
-                            long year = Int64.Parse(details.Year.Substring(0,4));
-                            dict.Add(name, year);
+                            // 2008. Cards whose Year is shorter or not numeric are left out.
+                            if (details.Year != null && details.Year.Length >= 4 && Int64.TryParse(details.Year.Substring(0,4), out long year))
+                            {
+                                dict.Add(name, year);
+                            }
                         }
                     }
                     IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = createEnumerableDictionary(asc, dict);

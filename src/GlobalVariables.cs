@@ -71,9 +71,9 @@ namespace Valtavia
 
         public static String stripFileExtension(string filePath)
         {
-            // With no dot in the path, LastIndexOf returns -1 and Substring throws.
+            // With no dot in the path, LastIndexOf returns -1 and the path is returned whole.
             int index = filePath.LastIndexOf('.');
-            return filePath.Substring(0, index);
+            return index < 0 ? filePath : filePath.Substring(0, index);
         }
 
         public static Image getImage(String imagePath)
@@ -181,7 +181,7 @@ namespace Valtavia
         {
             try
             {
-                Ping myPing = new Ping();
+                using Ping myPing = new Ping();
                 PingReply reply = myPing.Send(pingHost);
                 return (reply.Status == IPStatus.Success);
             }

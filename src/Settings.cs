@@ -10,7 +10,7 @@ namespace Valtavia
         public Settings()
         {
             button.Font = new Font("Segoe UI", 14F, FontStyle.Regular, GraphicsUnit.Point);
-            button.Click += (sender, e) => new SettingsPopup().ShowDialog();
+            button.Click += (sender, e) => { using (SettingsPopup popup = new SettingsPopup()) popup.ShowDialog(); };
             Controls.Add(button);
         }
     }

@@ -200,17 +200,19 @@ namespace Valtavia
                             apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&t=" + Uri.EscapeDataString(name) + "&" + substringSeason + "&" + substringEpisode + "&plot=full";
                         }
                         // Inserts "=" after the season and episode words so the parsed parts
-                        // become query parameters. The replace runs over the whole URL, not only
-                        // those parts.
-                        apiCall = apiCall.Replace("Season", "Season=");
-                        apiCall = apiCall.Replace("Episode", "Episode=");
+                        // become query parameters. The title is escaped, so only those parts
+                        // follow an "&".
+                        apiCall = apiCall.Replace("&Season", "&Season=");
+                        apiCall = apiCall.Replace("&Episode", "&Episode=");
 
                         // The key is also in the query string, so a request needs no other
-                        // authentication.
+                        // authentication. A request that fails to connect or times out is logged
+                        // as failed.
                         using var client = new HttpClient() { BaseAddress = new Uri(apiCall), DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } } };
-                        var requestResponse = client.GetAsync(apiCall).Result;
+                        HttpResponseMessage requestResponse = null;
+                        try { requestResponse = client.GetAsync(apiCall).Result; } catch (Exception) { }
 
-                        if (!requestResponse.IsSuccessStatusCode)
+                        if (requestResponse == null || !requestResponse.IsSuccessStatusCode)
                         {
                             if (Errors)
                             {
@@ -321,9 +323,10 @@ namespace Valtavia
                 string apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&t=" + Uri.EscapeDataString(strippedName) + "&plot=full";
 
                 using var client = new HttpClient() { BaseAddress = new Uri(apiCall), DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } } };
-                var requestResponse = client.GetAsync(apiCall).Result;
+                HttpResponseMessage requestResponse = null;
+                try { requestResponse = client.GetAsync(apiCall).Result; } catch (Exception) { }
 
-                if (!requestResponse.IsSuccessStatusCode)
+                if (requestResponse == null || !requestResponse.IsSuccessStatusCode)
                 {
                     if (Errors)
                     {
@@ -387,9 +390,10 @@ namespace Valtavia
                 string apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&t=" + Uri.EscapeDataString(name) + "&plot=full";
 
                 using var client = new HttpClient() { BaseAddress = new Uri(apiCall), DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } } };
-                var requestResponse = client.GetAsync(apiCall).Result;
+                HttpResponseMessage requestResponse = null;
+                try { requestResponse = client.GetAsync(apiCall).Result; } catch (Exception) { }
 
-                if (!requestResponse.IsSuccessStatusCode)
+                if (requestResponse == null || !requestResponse.IsSuccessStatusCode)
                 {
                     if (Errors)
                     {

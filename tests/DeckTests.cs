@@ -14,7 +14,8 @@ public class DeckTests : IDisposable
     }
 
     /// <summary>
-    /// The sample library with details for three of its four movies, and the main window on it.
+    /// The sample library with details for its four movies, Home Video 2019's with no rating,
+    /// runtime or year, and the main window on it.
     /// </summary>
     private MainWindow open(string sorting = "Alphabetical Asc", bool hideMovies = false)
     {
@@ -32,6 +33,7 @@ public class DeckTests : IDisposable
         library.Details(library.At("Movies", "Details", "Heat.txt"), "Heat", "8.3", "170 min", "1995", "Action, Crime, Drama", "Al Pacino, Robert De Niro");
         library.Details(library.At("Movies", "Details", "Inception.txt"), "Inception", "8.8", "148 min", "2010", "Action, Sci-Fi", "Leonardo DiCaprio");
         library.Details(library.At("Movies", "Details", "Eternal Sunshine of the Spotless Mind.txt"), "Eternal Sunshine of the Spotless Mind", "7.5", "108 min", "2004", "Drama;Romance", "Jim Carrey, Kate Winslet");
+        library.Details(library.At("Movies", "Details", "Home Video 2019.txt"), "Home Video 2019");
         window = new MainWindow();
         window.Show();
         return window;

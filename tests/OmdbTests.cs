@@ -68,25 +68,38 @@ public class OmdbTests : IDisposable
     [Fact]
     public void Get_details_writes_the_details_of_each_movie_and_show_and_logs_what_it_did()
     {
+        File.WriteAllText(library.At("Movies", "Alien"), "");
         open();
-        string log = click("btn_details", 6);
+        string log = click("btn_details", 7);
 
         Assert.Contains("Added details [Heat]", log);
         Assert.Contains("Added details [Lost]", log);
         Assert.Contains("Movie not found! [Home Video 2019]", log);
+        Assert.Contains("Movie not found! [Alien]", log);
         Assert.Equal("Inception", GlobalVariables.getDetails(library.At("Movies", "Details", "Inception.txt")).Title);
         Assert.Equal("tt0411008", GlobalVariables.getDetails(library.At("Tv", "Lost", "Lost.txt")).ImdbId);
         Assert.False(File.Exists(library.At("Movies", "Details", "Home Video 2019.txt")));
 
         open(duplicates: true);
-        log = click("btn_details", 6);
+        log = click("btn_details", 7);
         Assert.Contains("Details file already exists [Heat]", log);
         Assert.Contains("Details file already exists [Firefly]", log);
 
         File.Delete(library.At("Movies", "Details", "Heat.txt"));
         Ui.Get<TextBox>(popup, "txt_api_key").Text = "wrongkey";
-        Assert.Contains("API request failed [Heat]", click("btn_details", 6));
+        Assert.Contains("API request failed [Heat]", click("btn_details", 7));
         Assert.False(File.Exists(library.At("Movies", "Details", "Heat.txt")));
+
+        Ui.Get<TextBox>(popup, "txt_api_key").Text = Library.key;
+        Ui.Set(typeof(GlobalVariables), "omdbUrl", "http://127.0.0.1:1/");
+        try
+        {
+            Assert.Contains("API request failed [Heat]", click("btn_details", 7));
+        }
+        finally
+        {
+            Ui.Set(typeof(GlobalVariables), "omdbUrl", Environment.GetEnvironmentVariable("OMDB_URL"));
+        }
 
         Ui.Get<TextBox>(popup, "txt_api_key").Text = "";
         Assert.Equal(new[] { "Please generate an api key before trying to get details" }, Ui.Modal(() => Ui.Get<Button>(popup, "btn_details").PerformClick()));
