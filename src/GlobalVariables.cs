@@ -101,7 +101,7 @@ namespace Valtavia
 
 
 
-        public static void playInto()
+        public static void playIntro()
         {
             openMedia(basePath + "valtavia.mkv");
             // The wait blocks the calling thread for five seconds after the player is launched.

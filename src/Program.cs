@@ -17,7 +17,7 @@ namespace Valtavia
             GlobalVariables.runInitFile();
             if (GlobalVariables.getIntro())
             {
-                GlobalVariables.playInto();
+                GlobalVariables.playIntro();
             }
             GlobalVariables.setMovieCounter();
             GlobalVariables.setShowCounter();
