@@ -16,7 +16,7 @@ namespace Valtavia
             InitializeComponent();
             // The deck spans the screen width less 10 pixels and sits 200 pixels down, leaving
             // room for the header.
-            base.SetBounds(10, 200, Screen.PrimaryScreen.Bounds.Width - 10, Screen.PrimaryScreen.Bounds.Height - 300);
+            SetBounds(10, 200, Screen.PrimaryScreen.Bounds.Width - 10, Screen.PrimaryScreen.Bounds.Height - 300);
         }
         /// <summary>
         /// The four lists are read by the same index, so each must hold at least names.Count
@@ -32,19 +32,19 @@ namespace Valtavia
                 c.setImage(images.ElementAt(i));
                 c.setDetails(details.ElementAt(i));
                 placeCard(ref c);
-                base.Controls.Add(c);
+                Controls.Add(c);
             }
         }
         public void resetCards()
         {
             // Cards are hidden at zero size instead of removed, so placeCard shows only the cards
             // that pass the filter.
-            base.SetBounds(10, 200, base.Parent.Width - 10, base.Parent.Height - 300);
+            SetBounds(10, 200, Parent.Width - 10, Parent.Height - 300);
             x = 10;
             y = 0;
-            for (int i = 0; i < base.Controls.Count; i++)
+            for (int i = 0; i < Controls.Count; i++)
             {
-                base.Controls[i].SetBounds(0, 0, 0, 0);
+                Controls[i].SetBounds(0, 0, 0, 0);
             }
         }
         /// <summary>
@@ -55,7 +55,7 @@ namespace Valtavia
         {
             card.SetBounds(x, y, 190, 280);
             x = x + 200;
-            if (x > base.Width - 180)
+            if (x > Width - 180)
             {
                 x= 10;
                 y = y + 300;
@@ -68,7 +68,7 @@ namespace Valtavia
         public string getGenres()
         {
             string s = "";
-            foreach(Card c in base.Controls)
+            foreach(Card c in Controls)
             {
                 Details d = c.getDetails();
                 if(d != null && d.Genre.Length > 0)
@@ -84,7 +84,7 @@ namespace Valtavia
         /// </summary>
         public Card getCardByName(string name)
         {
-            foreach(Card c in base.Controls)
+            foreach(Card c in Controls)
             {
                 if (c.getName().Equals(name))
                 {
