@@ -31,7 +31,7 @@ namespace Valtavia
                 c.setFilePath(paths.ElementAt(i));
                 c.setImage(images.ElementAt(i));
                 c.setDetails(details.ElementAt(i));
-                placeCard(ref c);
+                placeCard(c);
                 Controls.Add(c);
             }
         }
@@ -51,7 +51,7 @@ namespace Valtavia
         /// Cards go left to right in 200-pixel steps and wrap to a new 300-pixel row. With a width
         /// of 836, x runs 10, 210, 410, 610, then reaches 810, which is past 656, so it wraps.
         /// </summary>
-        public void placeCard(ref Card card)
+        public void placeCard(Card card)
         {
             card.SetBounds(x, y, 190, 280);
             x = x + 200;

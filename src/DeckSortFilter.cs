@@ -169,7 +169,7 @@ namespace Valtavia
             foreach (var entry in dict)
             {
                 Card c = deck.getCardByName(entry.Key);
-                if(c != null)if (filterOutCard(c) == false)deck.placeCard(ref c);
+                if(c != null)if (filterOutCard(c) == false)deck.placeCard(c);
             }
         }
         public void sortAlpha(bool asc)
