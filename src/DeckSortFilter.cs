@@ -46,7 +46,7 @@ namespace Valtavia
         /// </summary>
         public void defaultSorting(string sort)
         {
-            bool asc = sort.ToLower().Contains("asc") ? true : false;
+            bool asc = sort.ToLower().Contains("asc");
             int index = 0;
             if (sort.ToLower().Contains("alphabetical"))
             {

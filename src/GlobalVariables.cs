@@ -207,15 +207,15 @@ namespace Valtavia
             {
                 if (line.ToLower().Contains("intro:"))
                 {
-                    intro = line.ToLower().Contains("true") ? true : false;
+                    intro = line.ToLower().Contains("true");
                 }
                 else if (line.ToLower().Contains("dark:"))
                 {
-                    dark = line.ToLower().Contains("true") ? true : false;
+                    dark = line.ToLower().Contains("true");
                 }
                 else if (line.ToLower().Contains("hidemovies:"))
                 {
-                    hideMovies = line.ToLower().Contains("true") ? true : false;
+                    hideMovies = line.ToLower().Contains("true");
                 }
                 else if (line.ToLower().Contains("key:"))
                 {
