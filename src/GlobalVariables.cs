@@ -146,14 +146,14 @@ namespace Valtavia
 
             // Only a missing default image triggers the download. A failed download shows a
             // message, and getImage will then have no fallback file.
-            if (!System.IO.File.Exists(basePath + "Movies\\Images\\Default.png"))
+            if (!System.IO.File.Exists(defaultImagePath))
             {
                 using (WebClient client = new WebClient())
                 {
                     try
                     {
                         var url = "https://clipart-library.com/new_gallery/84-849218_cross-mark-red-sign-icon-mark-symbol-cross.png";
-                        client.DownloadFile(new Uri(url), basePath + "Movies\\Images\\Default.png");
+                        client.DownloadFile(new Uri(url), defaultImagePath);
                     }
                     catch (Exception e)
                     {
@@ -166,11 +166,10 @@ namespace Valtavia
 
         public static void createInitFile()
         {
-            String path = basePath + "init.txt";
             // These default lines must keep their "name:" prefixes, because writeInit finds a line
             // by that lower-case prefix.
             String init = "Key: \r\nIntro: false \r\nDark: true \r\nHideMovies: false \r\nIconSize: Medium \r\nDefaultSorting: Alphabetical Asc \r\n";
-            using (FileStream fs = System.IO.File.Create(path))
+            using (FileStream fs = System.IO.File.Create(initPath))
             {
                 Byte[] defaultInit = new UTF8Encoding(true).GetBytes(init);
                 fs.Write(defaultInit, 0, defaultInit.Length);
@@ -193,8 +192,7 @@ namespace Valtavia
 
         public static void runInitFile()
         {
-            String path = basePath + "init.txt";
-            if (!System.IO.File.Exists(path))
+            if (!System.IO.File.Exists(initPath))
             {
                 createInitFile();
             }
@@ -202,7 +200,7 @@ namespace Valtavia
             // Each line is matched by substring in this branch order, so a line that happens to
             // contain an earlier key is taken by that branch. Any "true" in the line sets the
             // flag; anything else clears it.
-            String[] lines = System.IO.File.ReadAllLines(path);
+            String[] lines = System.IO.File.ReadAllLines(initPath);
             foreach (String line in lines)
             {
                 if (line.ToLower().Contains("intro:"))
