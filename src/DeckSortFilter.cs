@@ -201,19 +201,17 @@ namespace Valtavia
                 if (c.GetType() == typeof(Deck))
                 {
                     Deck deck = (Deck)c;
-                    Details details = new Details();
                     Dictionary<String, Object> dict = new Dictionary<String, Object>();  
                     foreach(Card card in deck.Controls)
                     {
-                        details = card.getDetails();
+                        Details details = card.getDetails();
                         if(details != null)
                         {
                             // Cards whose rating is not a number are left out and so disappear
                             // under this sort.
-                            if(Double.TryParse(details.ImdbRating, out double res))
+                            if(Double.TryParse(details.ImdbRating, out double rating))
                             {
                                 string name = card.getName();
-                                double rating = Double.Parse(details.ImdbRating);
                                 dict.Add(name, rating);
                             }
                         }
@@ -231,20 +229,18 @@ namespace Valtavia
                 if (c.GetType() == typeof(Deck))
                 {
                     Deck deck = (Deck)c;
-                    Details details = new Details();
                     Dictionary<String, Object> dict = new Dictionary<String, Object>();
                     foreach (Card card in deck.Controls)
                     {
-                        details = card.getDetails();
+                        Details details = card.getDetails();
                         if (details != null)
                         {
                             // Digits are kept and everything else is dropped, so "142 min" sorts
                             // as 142.
                             string runtime = Regex.Replace(details.RunTime, "[^0-9]", "");
-                            if (Double.TryParse(runtime, out double res))
+                            if (Double.TryParse(runtime, out double length))
                             {
                                 string name = card.getName();
-                                double length = Double.Parse(runtime);
                                 dict.Add(name, length);
                             }
                         }
@@ -261,11 +257,10 @@ namespace Valtavia
                 if (c.GetType() == typeof(Deck))
                 {
                     Deck deck = (Deck)c;
-                    Details details = new Details();
                     Dictionary<string, object> dict = new Dictionary<string, object>();
                     foreach (Card card in deck.Controls)
                     {
-                        details = card.getDetails();
+                        Details details = card.getDetails();
                         if (details != null)
                         {
                             string name = card.getName();
