@@ -183,12 +183,12 @@ namespace Valtavia
                         string showFile = sd.FullName + "\\" + name + ".txt";
                         if (File.Exists(showFile))
                         {
-                            Details temp = JsonConvert.DeserializeObject<Details>(File.ReadAllText(showFile));
+                            Details showDetails = JsonConvert.DeserializeObject<Details>(File.ReadAllText(showFile));
                             // An empty id falls back to a title search by folder name, as when no
                             // show file exists.
-                            if (temp.ImdbId.Length > 0)
+                            if (showDetails.ImdbId.Length > 0)
                             {
-                                apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&i=" + temp.ImdbId + "&" + substringSeason + "&" + substringEpisode + "&plot=full";
+                                apiCall = GlobalVariables.omdbUrl + "?apikey=" + key + "&i=" + showDetails.ImdbId + "&" + substringSeason + "&" + substringEpisode + "&plot=full";
                             }
                             else
                             {
@@ -222,19 +222,17 @@ namespace Valtavia
                         }
 
                         string responseString = await requestResponse.Content.ReadAsStringAsync();
-                        // The same body is read twice: once for the Response/Error fields and once
-                        // as details.
-                        DetailErrors ex = JsonConvert.DeserializeObject<DetailErrors>(responseString);
-                        Details d = JsonConvert.DeserializeObject<Details>(responseString);
+                        // Only the Response and Error fields are read; the body is saved whole.
+                        DetailErrors result = JsonConvert.DeserializeObject<DetailErrors>(responseString);
 
                         // The service can answer with a success status but Response false, for
                         // example when the title is not found. Such episodes are logged as errors
                         // and no file is written.
-                        if (!ex.Response)
+                        if (!result.Response)
                         {
                             if (Errors)
                             {
-                                txt_log.AppendText(ex.Error + " [" + name + " " + ses + "]" + Environment.NewLine);
+                                txt_log.AppendText(result.Error + " [" + name + " " + ses + "]" + Environment.NewLine);
                             }
                             continue;
                         }
@@ -336,14 +334,13 @@ namespace Valtavia
                 }
 
                 string responseString = await requestResponse.Content.ReadAsStringAsync();
-                DetailErrors ex = JsonConvert.DeserializeObject<DetailErrors>(responseString);
-                Details d = JsonConvert.DeserializeObject<Details>(responseString);
+                DetailErrors result = JsonConvert.DeserializeObject<DetailErrors>(responseString);
 
-                if (!ex.Response)
+                if (!result.Response)
                 {
                     if (Errors)
                     {
-                        txt_log.AppendText(ex.Error + " [" + strippedName + "]" + Environment.NewLine);
+                        txt_log.AppendText(result.Error + " [" + strippedName + "]" + Environment.NewLine);
                     }
                     continue;
                 }
@@ -403,14 +400,13 @@ namespace Valtavia
                 }
 
                 string responseString = await requestResponse.Content.ReadAsStringAsync();
-                DetailErrors ex = JsonConvert.DeserializeObject<DetailErrors>(responseString);
-                Details d = JsonConvert.DeserializeObject<Details>(responseString);
+                DetailErrors result = JsonConvert.DeserializeObject<DetailErrors>(responseString);
 
-                if (!ex.Response)
+                if (!result.Response)
                 {
                     if (Errors)
                     {
-                        txt_log.AppendText(ex.Error + " [" + name + "]" + Environment.NewLine);
+                        txt_log.AppendText(result.Error + " [" + name + "]" + Environment.NewLine);
                     }
                     continue;
                 }
