@@ -131,7 +131,7 @@ namespace Valtavia
         private async void getEpisodeDetails()
         {
             string key = GlobalVariables.getOmdbKey();
-            string tvPaths = GlobalVariables.basePath + "Tv";
+            string tvPath = GlobalVariables.basePath + "Tv";
             txt_log.Clear();
 
             if (string.IsNullOrEmpty(GlobalVariables.getOmdbKey()))
@@ -140,7 +140,7 @@ namespace Valtavia
                 return;
             }
 
-            DirectoryInfo di = new DirectoryInfo(tvPaths);
+            DirectoryInfo di = new DirectoryInfo(tvPath);
             DirectoryInfo[] showsDirs = di.GetDirectories();
 
             foreach (DirectoryInfo sd in showsDirs)
@@ -287,25 +287,25 @@ namespace Valtavia
         {
 
             string key = GlobalVariables.getOmdbKey();
-            string movieEntirePaths = GlobalVariables.basePath + "Movies";
-            string movieDetailPaths = GlobalVariables.basePath + "Movies\\Details";
+            string moviesPath = GlobalVariables.basePath + "Movies";
+            string movieDetailsPath = GlobalVariables.basePath + "Movies\\Details";
 
             // The Details folder sits inside Movies but is a directory, so GetFiles below does not
             // list it as a movie.
-            if (!Directory.Exists(movieDetailPaths))
+            if (!Directory.Exists(movieDetailsPath))
             {
-                Directory.CreateDirectory(movieDetailPaths);
+                Directory.CreateDirectory(movieDetailsPath);
                 txt_log.AppendText("Movie Detail folder created" + Environment.NewLine);
             }
 
-            DirectoryInfo di = new DirectoryInfo(movieEntirePaths);
-            FileInfo[] movieDetails = di.GetFiles();
+            DirectoryInfo di = new DirectoryInfo(moviesPath);
+            FileInfo[] movieFiles = di.GetFiles();
 
-            foreach (FileInfo m in movieDetails)
+            foreach (FileInfo m in movieFiles)
             {
                 string movieName = m.Name;
                 string strippedName = GlobalVariables.stripFileExtension(movieName);
-                string path = movieDetailPaths + "\\" + strippedName + ".txt";
+                string path = movieDetailsPath + "\\" + strippedName + ".txt";
 
                 if (File.Exists(path))
                 {
@@ -364,16 +364,16 @@ namespace Valtavia
         {
 
             string key = GlobalVariables.getOmdbKey();
-            string tvPaths = GlobalVariables.basePath + "Tv";
+            string tvPath = GlobalVariables.basePath + "Tv";
 
-            DirectoryInfo di = new DirectoryInfo(tvPaths);
+            DirectoryInfo di = new DirectoryInfo(tvPath);
             DirectoryInfo[] showDirs = di.GetDirectories();
 
             foreach (DirectoryInfo sd in showDirs)
             {
 
                 string name = sd.Name;
-                string path = tvPaths + "\\" + name + "\\" + name + ".txt";
+                string path = tvPath + "\\" + name + "\\" + name + ".txt";
 
                 if (File.Exists(path))
                 {
@@ -445,17 +445,17 @@ namespace Valtavia
         private void getMovieImages()
         {
 
-            string movieEntirePaths = GlobalVariables.basePath + "Movies";
-            string movieDetailPaths = GlobalVariables.basePath + "Movies\\Details";
-            string movieImagePaths = GlobalVariables.basePath + "Movies\\Images";
+            string moviesPath = GlobalVariables.basePath + "Movies";
+            string movieDetailsPath = GlobalVariables.basePath + "Movies\\Details";
+            string movieImagesPath = GlobalVariables.basePath + "Movies\\Images";
 
-            if (!Directory.Exists(movieImagePaths))
+            if (!Directory.Exists(movieImagesPath))
             {
-                Directory.CreateDirectory(movieImagePaths);
+                Directory.CreateDirectory(movieImagesPath);
                 txt_log.AppendText("Movie Images folder created" + Environment.NewLine);
             }
 
-            DirectoryInfo di = new DirectoryInfo(movieEntirePaths);
+            DirectoryInfo di = new DirectoryInfo(moviesPath);
             foreach (FileInfo m in di.GetFiles())
             {
 
@@ -463,7 +463,7 @@ namespace Valtavia
 
                 // A non-null result is treated as a poster already present under some image
                 // extension. Downloads are always saved as .jpg.
-                string possImagePath = GlobalVariables.checkImageFileExtension(movieImagePaths + "\\" + name);
+                string possImagePath = GlobalVariables.checkImageFileExtension(movieImagesPath + "\\" + name);
                 if (possImagePath != null)
                 {
                     if (Duplicates)
@@ -473,7 +473,7 @@ namespace Valtavia
                     continue;
                 }
 
-                string detailsFile = movieDetailPaths + "\\" + name + ".txt";
+                string detailsFile = movieDetailsPath + "\\" + name + ".txt";
                 if (!File.Exists(detailsFile))
                 {
                     if (Errors)
@@ -521,7 +521,7 @@ namespace Valtavia
                 // The message is logged only when Show Errors is on.
                 try
                 {
-                    client.DownloadFile(new Uri(url), movieImagePaths + "\\" + name + ".jpg");
+                    client.DownloadFile(new Uri(url), movieImagesPath + "\\" + name + ".jpg");
                     txt_log.AppendText("Added image [" + name + "]" + Environment.NewLine);
                 }
                 catch (Exception ex)
@@ -538,9 +538,9 @@ namespace Valtavia
         private void getTvImages()
         {
 
-            string tvPaths = GlobalVariables.basePath + "Tv";
+            string tvPath = GlobalVariables.basePath + "Tv";
 
-            DirectoryInfo di = new DirectoryInfo(tvPaths);
+            DirectoryInfo di = new DirectoryInfo(tvPath);
             DirectoryInfo[] showDirs = di.GetDirectories();
 
             foreach (DirectoryInfo sd in showDirs)
@@ -550,7 +550,7 @@ namespace Valtavia
 
                 // A show's poster lives in its own folder, named after the folder, e.g.
                 // Tv\Lost\Lost.jpg.
-                string possImagePath = GlobalVariables.checkImageFileExtension(tvPaths + "\\" + name + "\\" + name);
+                string possImagePath = GlobalVariables.checkImageFileExtension(tvPath + "\\" + name + "\\" + name);
                 if (possImagePath != null)
                 {
                     if (Duplicates)
@@ -560,7 +560,7 @@ namespace Valtavia
                     continue;
                 }
 
-                string detailsFile = tvPaths + "\\" + name + "\\" + name + ".txt";
+                string detailsFile = tvPath + "\\" + name + "\\" + name + ".txt";
                 if (!File.Exists(detailsFile))
                 {
                     if (Errors)
@@ -602,7 +602,7 @@ namespace Valtavia
                 using WebClient client = new();
                 try
                 {
-                    client.DownloadFile(new Uri(url), tvPaths + "\\" + name + "\\" + name + ".jpg");
+                    client.DownloadFile(new Uri(url), tvPath + "\\" + name + "\\" + name + ".jpg");
                     txt_log.AppendText("Added image [" + name + "]" + Environment.NewLine);
                 }
                 catch (Exception ex)
