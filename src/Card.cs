@@ -17,7 +17,7 @@ namespace Valtavia
         public string FileName { get; set; }
         public string ImagePath { get; set; }
         public string DetailsPath { get; set; }
-        public Details DetailsJson { get; set; }
+        public Details Details { get; set; }
         public Card()
         {
             InitializeComponent();
@@ -70,7 +70,7 @@ namespace Valtavia
             image.Image = GlobalVariables.getImage(ImagePath);
         }
         /// <summary>
-        /// DetailsJson stays null when the file is missing, and sorting, filtering and genre
+        /// Details stays null when the file is missing, and sorting, filtering and genre
         /// listing all skip or hide such cards.
         /// </summary>
         public void setDetails(string filepath)
@@ -79,12 +79,12 @@ namespace Valtavia
             if (File.Exists(filepath))
             {
                 string jsonString = System.IO.File.ReadAllText(filepath);
-                DetailsJson = JsonConvert.DeserializeObject<Details>(jsonString);
+                Details = JsonConvert.DeserializeObject<Details>(jsonString);
             }
         }
         public Details getDetails()
         {
-            return DetailsJson;
+            return Details;
         }
         public void setName(string name)
         {
