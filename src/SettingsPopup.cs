@@ -463,8 +463,8 @@ namespace Valtavia
 
                 // A non-null result is treated as a poster already present under some image
                 // extension. Downloads are always saved as .jpg.
-                string possImagePath = GlobalVariables.checkImageFileExtension(movieImagesPath + "\\" + name);
-                if (possImagePath != null)
+                string existingImagePath = GlobalVariables.checkImageFileExtension(movieImagesPath + "\\" + name);
+                if (existingImagePath != null)
                 {
                     if (Duplicates)
                     {
@@ -550,8 +550,8 @@ namespace Valtavia
 
                 // A show's poster lives in its own folder, named after the folder, e.g.
                 // Tv\Lost\Lost.jpg.
-                string possImagePath = GlobalVariables.checkImageFileExtension(tvPath + "\\" + name + "\\" + name);
-                if (possImagePath != null)
+                string existingImagePath = GlobalVariables.checkImageFileExtension(tvPath + "\\" + name + "\\" + name);
+                if (existingImagePath != null)
                 {
                     if (Duplicates)
                     {
