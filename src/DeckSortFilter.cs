@@ -152,7 +152,7 @@ namespace Valtavia
         /// Values of one dictionary must share a comparable type such as string, double, long or
         /// DateTime.
         /// </summary>
-        public IOrderedEnumerable<KeyValuePair<string, object>> createEnumerableDictionary(bool asc, Dictionary<string, object> values)
+        public IOrderedEnumerable<KeyValuePair<string, object>> orderByValue(bool asc, Dictionary<string, object> values)
         {
             if (!asc)
             {
@@ -189,7 +189,7 @@ namespace Valtavia
                         // sort.
                         dict.Add(name, name);
                     }
-                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = createEnumerableDictionary(asc, dict);
+                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = orderByValue(asc, dict);
                     placeCards(d, orderedDict);
                 }
             }
@@ -216,7 +216,7 @@ namespace Valtavia
                             }
                         }
                     }
-                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = createEnumerableDictionary(asc, dict);
+                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = orderByValue(asc, dict);
                     placeCards(deck, orderedDict);
                 }
             }
@@ -245,7 +245,7 @@ namespace Valtavia
                             }
                         }
                     }
-                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = createEnumerableDictionary(asc, dict);
+                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = orderByValue(asc, dict);
                     placeCards(deck, orderedDict);
                 }
             }
@@ -272,7 +272,7 @@ namespace Valtavia
                             }
                         }
                     }
-                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = createEnumerableDictionary(asc, dict);
+                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = orderByValue(asc, dict);
                     placeCards(deck, orderedDict);
                 }
             }
@@ -292,7 +292,7 @@ namespace Valtavia
                         // Sorts by the creation time of the file or folder itself.
                         dict.Add(name, System.IO.File.GetCreationTime(path));
                     }
-                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = createEnumerableDictionary(asc, dict);
+                    IOrderedEnumerable<KeyValuePair<string, object>> orderedDict = orderByValue(asc, dict);
                     placeCards(deck, orderedDict);
                 }
             }
